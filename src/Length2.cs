@@ -285,5 +285,8 @@ namespace Welvaren.Metric
                 return base.ConvertFrom(context, culture, value);
             }
         }
+
+        private Length x;
+        private Length y;
     }
 }
