@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using Welvaren.Metric;
 
 namespace Welvaren.Metric.Example
 {
