@@ -86,7 +86,8 @@ namespace Welvaren.Metric
 
         public override int GetHashCode()
         {
-            return value.GetHashCode() ^ unit.GetHashCode();
+            // Hashed in kilometres, so lengths that compare equal across units hash alike.
+            return ConverTo(LengthUnit.Kilometer).value.GetHashCode();
         }
 
         public override bool Equals(object obj)

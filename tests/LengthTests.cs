@@ -73,6 +73,7 @@ public class LengthTests
         Assert.True(centimetre != nineMillimetres);
         Assert.True(centimetre.Equals(tenMillimetres));
         Assert.False(centimetre.Equals(10m));
+        Assert.Contains(tenMillimetres, new HashSet<Length> { centimetre });
         Assert.True(nineMillimetres < centimetre && !(centimetre < tenMillimetres));
         Assert.True(nineMillimetres <= centimetre && centimetre <= tenMillimetres);
         Assert.True(centimetre > nineMillimetres && !(centimetre > tenMillimetres));
