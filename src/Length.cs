@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.ComponentModel;
@@ -98,8 +99,8 @@ namespace Welvaren.Metric
         public override string ToString()
         {
             // Prints the number followed by the short unit name, for example "5mm", which Parse
-            // reads back.
-            return string.Format("{0}{1}", value, unitNames[(int)unit]);
+            // reads back. The invariant culture keeps "." as the decimal point that Parse expects.
+            return string.Format(CultureInfo.InvariantCulture, "{0}{1}", value, unitNames[(int)unit]);
         }
 
         /// <summary>
@@ -131,7 +132,7 @@ namespace Welvaren.Metric
             if (!m.Success)
                 throw new FormatException();
 
-            var v = Decimal.Parse(m.Groups["v"].Value);
+            var v = Decimal.Parse(m.Groups["v"].Value, CultureInfo.InvariantCulture);
             // Both the lowercased match and unitNames are lowercase, so the index found equals the
             // LengthUnit value.
             var u = Array.IndexOf(unitNames, m.Groups["u"].Value.ToLower());

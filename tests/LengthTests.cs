@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using Welvaren.Metric;
 using Xunit;
 
@@ -34,9 +35,19 @@ public class LengthTests
     public void ToStringPrintsWhatParseReadsBack()
     {
         var length = new Length(-1.25m, LengthUnit.Micrometer);
+        var culture = CultureInfo.CurrentCulture;
+        // A comma-decimal culture must not change the text either way.
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 
-        Assert.Equal("-1.25um", length.ToString());
-        AssertLength(-1.25m, LengthUnit.Micrometer, Length.Parse(length.ToString()));
+        try
+        {
+            Assert.Equal("-1.25um", length.ToString());
+            AssertLength(-1.25m, LengthUnit.Micrometer, Length.Parse(length.ToString()));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
