@@ -20,7 +20,7 @@ namespace Welvaren.Metric
         /// <summary>
         /// Builds the unit list, the parse pattern and the conversion table once. Everything else
         /// indexes these by the numeric value of LengthUnit, so the order of unitNames and
-        /// coeffients must match the enum order, from nanometre up to kilometre.
+        /// coefficients must match the enum order, from nanometre up to kilometre.
         /// </summary>
         static Length()
         {
@@ -47,7 +47,7 @@ namespace Welvaren.Metric
             formatRegex = new Regex(string.Format(@"^\s*{0}{1}\s*$", valueRegex, unitRegex), RegexOptions.Compiled | RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
             // Each entry is the size of one unit in metres, in LengthUnit order.
-            var coeffients = new Decimal[] {
+            var coefficients = new Decimal[] {
                 0.000000001m,               // nm to m
                 0.000001m,                  // um to m
                 0.001m,                     // mm to m
@@ -56,15 +56,15 @@ namespace Welvaren.Metric
                 1m,                         // m to m
                 1000m };                    // km to m
 
-            converters = new Decimal[coeffients.Length, coeffients.Length];
+            converters = new Decimal[coefficients.Length, coefficients.Length];
 
-            for (int x = 0; x < coeffients.Length; x++)
+            for (int x = 0; x < coefficients.Length; x++)
             {
-                for (int y = 0; y < coeffients.Length; y++)
+                for (int y = 0; y < coefficients.Length; y++)
                 {
                     // converters[x, y] multiplies a value in unit x to give unit y. For example,
                     // km to mm is 1000 / 0.001 = 1000000, so 2 km becomes 2000000 mm.
-                    converters[x, y] = coeffients[x] / coeffients[y];
+                    converters[x, y] = coefficients[x] / coefficients[y];
                 }
             }
         }
