@@ -26,11 +26,11 @@ namespace Welvaren.Metric
         /// <summary>
         /// Index 0 is X and index 1 is Y. Any other index throws.
         /// </summary>
-        public Length this[int components]
+        public Length this[int index]
         {
             get
             {
-                switch (components)
+                switch (index)
                 {
                     case 0:
                         return x;
@@ -44,7 +44,7 @@ namespace Welvaren.Metric
             }
             set
             {
-                switch (components)
+                switch (index)
                 {
                     case 0:
                         x = value;
