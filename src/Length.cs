@@ -109,14 +109,12 @@ namespace Welvaren.Metric
         /// </summary>
         public Length ConverTo(LengthUnit destUnit)
         {
-            var src = unit;
-
             Decimal newValue;
 
-            if (destUnit == src)
+            if (destUnit == unit)
                 newValue = value;
             else
-                newValue = converters[(int)src, (int)destUnit] * value;
+                newValue = converters[(int)unit, (int)destUnit] * value;
 
             return new Length(newValue, destUnit);
         }
